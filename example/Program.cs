@@ -22,7 +22,7 @@ foreach (string creature in new[] { "ArcticWolf", "ArcticBear", "ArcticSerpent",
     Prefab<ItemDrop>("Trophy" + creature + "_TW");
 }
 Turret turret = Prefab<Turret>("piece_turret").GetComponent<Turret>();
-CookingStation[] stations = new[] { "piece_cookingstation_iron", "piece_cookingstation", "piece_oven" }.Select(Prefab<CookingStation>).Select(p => p.GetComponent<CookingStation>()).ToArray();
+GameObject[] stations = { Prefab<CookingStation>("piece_cookingstation_iron"), Prefab<CookingStation>("piece_cookingstation"), Prefab<CookingStation>("piece_oven") };
 Fermenter fermenter = Prefab<Fermenter>("fermenter").GetComponent<Fermenter>();
 
 var dictionaries = new Dictionary<string, Dictionary<GameObject, GameObject>>
@@ -41,8 +41,8 @@ new ZNetScene { m_prefabs = prefabs }.Awake();
 
 foreach (Turret.TrophyTarget target in turret.m_configTargets)
     Console.WriteLine($"piece_turret: {target.m_item.name} -> {string.Join(", ", target.m_targets.Select(t => t.name))}");
-foreach (CookingStation station in stations)
-    foreach (CookingStation.ItemConversion conversion in station.m_conversion)
+foreach (GameObject station in stations)
+    foreach (CookingStation.ItemConversion conversion in station.GetComponent<CookingStation>().m_conversion)
         Console.WriteLine($"{station.name}: {conversion.m_from.name} -> {conversion.m_to.name}, {conversion.m_cookTime} s");
 foreach (Fermenter.ItemConversion conversion in fermenter.m_conversion)
     Console.WriteLine($"fermenter: {conversion.m_from.name} -> {conversion.m_to.name}, {conversion.m_producedItems} items");
