@@ -39,8 +39,8 @@ namespace MonstrumDeepNorth
 
             /// <summary>
             /// The trophy and the creature must both be registered in ZNetScene before this runs; a
-            /// missing one throws at GetComponent. Each call adds one entry that maps one trophy to
-            /// one target.
+            /// missing one throws at GetComponent. Each call adds at most one entry that maps one trophy
+            /// to one target.
             /// </summary>
             private static void AddTrophyTarget(Turret turretComponent, string trophyPrefabName, string enemyPrefabName)
             {
@@ -55,9 +55,10 @@ namespace MonstrumDeepNorth
                 };
                 target.m_targets.Add(enemyHumanoid);
 
-                // Each call appends and never replaces, so adding the same trophy twice gives two
-                // entries.
-                turretComponent.m_configTargets.Add(target);
+                // A trophy already targeted is not added again, so a later Awake on the same prefab
+                // adds nothing.
+                if (!turretComponent.m_configTargets.Exists(t => t.m_item == target.m_item))
+                    turretComponent.m_configTargets.Add(target);
 
             }
         }
@@ -71,7 +72,7 @@ namespace MonstrumDeepNorth
     {
         /// <summary>
         /// This edits prefab components, so every station built afterwards gets these recipes.
-        /// Nothing here checks for existing entries, so each run of Awake appends them again.
+        /// A conversion already on the station is skipped, so a later run of Awake adds nothing.
         /// </summary>
         static void Postfix(ZNetScene __instance)
         {
@@ -93,6 +94,8 @@ namespace MonstrumDeepNorth
             // registered throws here.
             foreach (var rack in MonstrumDeepNorthPlugin.racks)
             {
+                if (Iron1.m_conversion.Exists(c => c.m_from.name == rack.Key.name && c.m_to.name == rack.Value.name))
+                    continue;
                 Iron1.m_conversion.Add(new CookingStation.ItemConversion
                 {
                     m_cookTime = 60f,
@@ -102,6 +105,8 @@ namespace MonstrumDeepNorth
             }
             foreach (var smallrack in MonstrumDeepNorthPlugin.smallracks)
             {
+                if (Wood1.m_conversion.Exists(c => c.m_from.name == smallrack.Key.name && c.m_to.name == smallrack.Value.name))
+                    continue;
                 Wood1.m_conversion.Add(new CookingStation.ItemConversion
                 {
                     m_cookTime = 60f,
@@ -111,6 +116,8 @@ namespace MonstrumDeepNorth
             }
             foreach (var smallfastrack in MonstrumDeepNorthPlugin.smallfastracks)
             {
+                if (Wood2.m_conversion.Exists(c => c.m_from.name == smallfastrack.Key.name && c.m_to.name == smallfastrack.Value.name))
+                    continue;
                 // Cook times are in seconds: 30 here and 60 on the other racks.
                 Wood2.m_conversion.Add(new CookingStation.ItemConversion
                 {
@@ -121,6 +128,8 @@ namespace MonstrumDeepNorth
             }
             foreach (var seafastrack in MonstrumDeepNorthPlugin.fastracks)
             {
+                if (Iron2.m_conversion.Exists(c => c.m_from.name == seafastrack.Key.name && c.m_to.name == seafastrack.Value.name))
+                    continue;
                 Iron2.m_conversion.Add(new CookingStation.ItemConversion
                 {
                     m_cookTime = 30f,
@@ -130,6 +139,8 @@ namespace MonstrumDeepNorth
             }
             foreach (var ovencoking in MonstrumDeepNorthPlugin.ovens)
             {
+                if (Oven.m_conversion.Exists(c => c.m_from.name == ovencoking.Key.name && c.m_to.name == ovencoking.Value.name))
+                    continue;
                 Oven.m_conversion.Add(new CookingStation.ItemConversion
                 {
                     m_cookTime = 60f,
@@ -139,6 +150,8 @@ namespace MonstrumDeepNorth
             }
             foreach (var fermentinginprogress in MonstrumDeepNorthPlugin.fermenters)
             {
+                if (fermenter.m_conversion.Exists(c => c.m_from.name == fermentinginprogress.Key.name && c.m_to.name == fermentinginprogress.Value.name))
+                    continue;
                 // Each fermented batch yields 10 of m_to, for example one input item becomes 10
                 // outputs.
                 fermenter.m_conversion.Add(new Fermenter.ItemConversion

@@ -49,6 +49,9 @@ public class PatchTests
         new ZNetScene { m_prefabs = prefabs }.Awake();
     }
 
+    // A new scene wakes on the same prefabs, as when the player loads another world.
+    private void LoadAnotherWorld() => new ZNetScene { m_prefabs = prefabs }.Awake();
+
     // The dictionary holds objects of its own; the scene registers other prefabs under the same names.
     private (ItemDrop, ItemDrop) Entry(Dictionary<GameObject, GameObject> items, string name)
     {
@@ -60,6 +63,7 @@ public class PatchTests
     public void TurretTargetsEachTrophysCreature()
     {
         Wake();
+        LoadAnotherWorld();
 
         Assert.Equal(Creatures.Select(creature => ("Trophy" + creature + "_TW", creature + "_TW")),
             turret.m_configTargets.Select(target => (target.m_item.name, Assert.IsType<Humanoid>(Assert.Single(target.m_targets)).name)));
@@ -84,6 +88,7 @@ public class PatchTests
         var fermented = Entry(MonstrumDeepNorthPlugin.fermenters, "Fermented");
 
         Wake();
+        LoadAnotherWorld();
 
         Assert.Equal(new[] { (rack, 60f), (fast, 30f) }, iron.m_conversion.Select(c => ((c.m_from, c.m_to), c.m_cookTime)));
         Assert.Equal(new[] { (small, 60f), (smallFast, 30f) }, wood.m_conversion.Select(c => ((c.m_from, c.m_to), c.m_cookTime)));
