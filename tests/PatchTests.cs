@@ -46,11 +46,11 @@ public class PatchTests
             else
                 Prefab<Humanoid>(creature + "_TW");
         }
-        new ZNetScene { m_prefabs = prefabs }.Awake();
+        WakeScene();
     }
 
-    // A new scene wakes on the same prefabs, as when the player loads another world.
-    private void LoadAnotherWorld() => new ZNetScene { m_prefabs = prefabs }.Awake();
+    // A new scene wakes on the prefabs registered so far; a second call is the player loading another world.
+    private void WakeScene() => new ZNetScene { m_prefabs = prefabs }.Awake();
 
     // The dictionary holds objects of its own; the scene registers other prefabs under the same names.
     private (ItemDrop, ItemDrop) Entry(Dictionary<GameObject, GameObject> items, string name)
@@ -63,7 +63,7 @@ public class PatchTests
     public void TurretTargetsEachTrophysCreature()
     {
         Wake();
-        LoadAnotherWorld();
+        WakeScene();
 
         Assert.Equal(Creatures.Select(creature => ("Trophy" + creature + "_TW", creature + "_TW")),
             turret.m_configTargets.Select(target => (target.m_item.name, Assert.IsType<Humanoid>(Assert.Single(target.m_targets)).name)));
@@ -88,7 +88,7 @@ public class PatchTests
         var fermented = Entry(MonstrumDeepNorthPlugin.fermenters, "Fermented");
 
         Wake();
-        LoadAnotherWorld();
+        WakeScene();
 
         Assert.Equal(new[] { (rack, 60f), (fast, 30f) }, iron.m_conversion.Select(c => ((c.m_from, c.m_to), c.m_cookTime)));
         Assert.Equal(new[] { (small, 60f), (smallFast, 30f) }, wood.m_conversion.Select(c => ((c.m_from, c.m_to), c.m_cookTime)));
