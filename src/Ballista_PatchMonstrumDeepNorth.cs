@@ -80,12 +80,9 @@ namespace MonstrumDeepNorth
             // GetPrefab below would fail.
             if (__instance == null || __instance.m_prefabs == null || __instance.m_prefabs.Count <= 0)
                 return;
-            // Both lookups return the same prefab's component, so Iron1 and Iron2 are one station
-            // and both the 60 s and 30 s recipes land on it. Wood1 and Wood2 work the same way.
-            CookingStation Iron1 = __instance.GetPrefab("piece_cookingstation_iron").GetComponent<CookingStation>();
-            CookingStation Iron2 = __instance.GetPrefab("piece_cookingstation_iron").GetComponent<CookingStation>();
-            CookingStation Wood1 = __instance.GetPrefab("piece_cookingstation").GetComponent<CookingStation>();
-            CookingStation Wood2 = __instance.GetPrefab("piece_cookingstation").GetComponent<CookingStation>();
+            // The iron station gets both the 60 s and the 30 s recipes; the wood station does too.
+            CookingStation Iron = __instance.GetPrefab("piece_cookingstation_iron").GetComponent<CookingStation>();
+            CookingStation Wood = __instance.GetPrefab("piece_cookingstation").GetComponent<CookingStation>();
             CookingStation Oven = __instance.GetPrefab("piece_oven").GetComponent<CookingStation>();
             Fermenter fermenter = __instance.GetPrefab("fermenter").GetComponent<Fermenter>();
 
@@ -94,9 +91,9 @@ namespace MonstrumDeepNorth
             // registered throws here.
             foreach (var rack in MonstrumDeepNorthPlugin.racks)
             {
-                if (Iron1.m_conversion.Exists(c => c.m_from.name == rack.Key.name && c.m_to.name == rack.Value.name))
+                if (Iron.m_conversion.Exists(c => c.m_from.name == rack.Key.name && c.m_to.name == rack.Value.name))
                     continue;
-                Iron1.m_conversion.Add(new CookingStation.ItemConversion
+                Iron.m_conversion.Add(new CookingStation.ItemConversion
                 {
                     m_cookTime = 60f,
                     m_from = __instance.GetPrefab(rack.Key.name).GetComponent<ItemDrop>(),
@@ -105,9 +102,9 @@ namespace MonstrumDeepNorth
             }
             foreach (var smallrack in MonstrumDeepNorthPlugin.smallracks)
             {
-                if (Wood1.m_conversion.Exists(c => c.m_from.name == smallrack.Key.name && c.m_to.name == smallrack.Value.name))
+                if (Wood.m_conversion.Exists(c => c.m_from.name == smallrack.Key.name && c.m_to.name == smallrack.Value.name))
                     continue;
-                Wood1.m_conversion.Add(new CookingStation.ItemConversion
+                Wood.m_conversion.Add(new CookingStation.ItemConversion
                 {
                     m_cookTime = 60f,
                     m_from = __instance.GetPrefab(smallrack.Key.name).GetComponent<ItemDrop>(),
@@ -116,10 +113,10 @@ namespace MonstrumDeepNorth
             }
             foreach (var smallfastrack in MonstrumDeepNorthPlugin.smallfastracks)
             {
-                if (Wood2.m_conversion.Exists(c => c.m_from.name == smallfastrack.Key.name && c.m_to.name == smallfastrack.Value.name))
+                if (Wood.m_conversion.Exists(c => c.m_from.name == smallfastrack.Key.name && c.m_to.name == smallfastrack.Value.name))
                     continue;
                 // Cook times are in seconds: 30 here and 60 on the other racks.
-                Wood2.m_conversion.Add(new CookingStation.ItemConversion
+                Wood.m_conversion.Add(new CookingStation.ItemConversion
                 {
                     m_cookTime = 30f,
                     m_from = __instance.GetPrefab(smallfastrack.Key.name).GetComponent<ItemDrop>(),
@@ -128,9 +125,9 @@ namespace MonstrumDeepNorth
             }
             foreach (var seafastrack in MonstrumDeepNorthPlugin.fastracks)
             {
-                if (Iron2.m_conversion.Exists(c => c.m_from.name == seafastrack.Key.name && c.m_to.name == seafastrack.Value.name))
+                if (Iron.m_conversion.Exists(c => c.m_from.name == seafastrack.Key.name && c.m_to.name == seafastrack.Value.name))
                     continue;
-                Iron2.m_conversion.Add(new CookingStation.ItemConversion
+                Iron.m_conversion.Add(new CookingStation.ItemConversion
                 {
                     m_cookTime = 30f,
                     m_from = __instance.GetPrefab(seafastrack.Key.name).GetComponent<ItemDrop>(),
