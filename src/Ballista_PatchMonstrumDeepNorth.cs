@@ -123,15 +123,15 @@ namespace MonstrumDeepNorth
                     m_to = __instance.GetPrefab(smallfastrack.Value.name).GetComponent<ItemDrop>()
                 });
             }
-            foreach (var seafastrack in MonstrumDeepNorthPlugin.fastracks)
+            foreach (var fastrack in MonstrumDeepNorthPlugin.fastracks)
             {
-                if (Iron.m_conversion.Exists(c => c.m_from.name == seafastrack.Key.name && c.m_to.name == seafastrack.Value.name))
+                if (Iron.m_conversion.Exists(c => c.m_from.name == fastrack.Key.name && c.m_to.name == fastrack.Value.name))
                     continue;
                 Iron.m_conversion.Add(new CookingStation.ItemConversion
                 {
                     m_cookTime = 30f,
-                    m_from = __instance.GetPrefab(seafastrack.Key.name).GetComponent<ItemDrop>(),
-                    m_to = __instance.GetPrefab(seafastrack.Value.name).GetComponent<ItemDrop>()
+                    m_from = __instance.GetPrefab(fastrack.Key.name).GetComponent<ItemDrop>(),
+                    m_to = __instance.GetPrefab(fastrack.Value.name).GetComponent<ItemDrop>()
                 });
             }
             foreach (var ovencoking in MonstrumDeepNorthPlugin.ovens)
